@@ -1,0 +1,8 @@
+namespace SiedlerSim.Common.Events;
+
+/// <summary>
+/// Event type with a bool payload, fetched and shared through the aggregator.
+/// </summary>
+public class UnitSelectionChanged : PubSubEvent<bool>
+{
+}
