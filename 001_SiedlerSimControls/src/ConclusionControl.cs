@@ -1,4 +1,5 @@
 using System.ComponentModel;
+using SiedlerSim.Common;
 
 namespace SiedlerSim.Controls;
 

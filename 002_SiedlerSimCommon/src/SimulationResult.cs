@@ -86,7 +86,7 @@ public class SimulationResult : IResultDuration
         {
             // Generals and ordinary units come from separate lookups. Blocks with the same acronym
             // are merged, and InitialCount comes from the first block seen.
-            var currentUnit = unitBlock.Unit is General ? configuration.Generals[unitBlock.Unit.Type] : configuration.Units[unitBlock.Unit.Type];
+            IUnit currentUnit = unitBlock.Unit is General ? configuration.Generals[unitBlock.Unit.Type] : configuration.Units[unitBlock.Unit.Type];
 
             if (!simulationUnitResults.TryGetValue(currentUnit.Acronym, out var simulationUnitResult))
             {

@@ -14,13 +14,12 @@ public static partial class ToolTipHelper
 
     public static string GetWrappedText(string line)
     {
-        return WrapRegex().Replace(line, "$1\r\n");
+        return WrapRegex.Replace(line, "$1\r\n");
     }
 
     /// <summary>
     /// Every run of up to 60 characters is followed by CRLF. The whitespace that ends the run is
     /// consumed, and the last run also gets CRLF.
     /// </summary>
-    [GeneratedRegex(@"(.{1,60})(?:\s|$)")]
-    private static partial Regex WrapRegex();
+    private static readonly Regex WrapRegex = new(@"(.{1,60})(?:\s|$)");
 }

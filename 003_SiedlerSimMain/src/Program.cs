@@ -11,13 +11,8 @@ public static class Program
     [STAThread]
     public static void Main()
     {
-        // The font is disposed only after Application.Run returns, so it outlives the form that
-        // uses it.
-        using var regularFont = new Font("Microsoft Sans Serif", 8.0F);
         Application.EnableVisualStyles();
         Application.SetCompatibleTextRenderingDefault(false);
-        Application.SetDefaultFont(regularFont);
-        Application.SetHighDpiMode(HighDpiMode.DpiUnaware);
         // The XML configuration is required, so the program quits without it; missing icon images
         // only raise a warning and startup continues.
         if (!File.Exists("SiedlerSim.xml"))

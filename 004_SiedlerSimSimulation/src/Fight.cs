@@ -60,7 +60,7 @@ namespace SiedlerSim.Simulation
                     // attacker block.
                     if (simulationConfiguration.PassIndex == 0 && !simulationConfiguration.IsOptimization && 
                         (playerUnitHandler.HasAttackers(initiative) || enemyUnitHandler.HasAttackers(initiative) ||
-                         (simulationConfiguration.CustomGeneral.Skills.Contains("LightningSlash") && initiative == Initiative.Fastest)))
+                         (simulationConfiguration.CustomGeneral.Skills.Contains("LightningSlash") && initiative == Initiative.FirstStrike)))
                     {
                         // Avoids printing an initiative header after one side has already been
                         // wiped out earlier in the same round.
@@ -73,7 +73,7 @@ namespace SiedlerSim.Simulation
                     Strike(playerUnitHandler, enemyUnitHandler, initiative);
                     Strike(enemyUnitHandler, playerUnitHandler, initiative);
 
-                    if (simulationConfiguration.CustomGeneral.Skills.Contains("LightningSlash") && initiative == Initiative.Fastest && playerUnitHandler.IsTeamAlive() && enemyUnitHandler.IsTeamAlive())
+                    if (simulationConfiguration.CustomGeneral.Skills.Contains("LightningSlash") && initiative == Initiative.FirstStrike && playerUnitHandler.IsTeamAlive() && enemyUnitHandler.IsTeamAlive())
                     {
                         // A null number marks a strike by the general rather than by a numbered
                         // unit of a block.

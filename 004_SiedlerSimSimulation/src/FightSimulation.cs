@@ -150,7 +150,7 @@ namespace SiedlerSim.Simulation
             IEnumerable<string> specialOptions = GetSpecialOptions();
             // Joins the option names and breaks the text into lines of at most 80 characters,
             // ending at whitespace or at the end of the text.
-            MatchCollection matches = WrapRegex().Matches(string.Join(", ", specialOptions));
+            MatchCollection matches = WrapRegex.Matches(string.Join(", ", specialOptions));
             for (int i = 0; i < matches.Count; i++)
             {
                 eventAggregator.GetEvent<UnitHit>().Publish(matches[i].Value);
@@ -447,7 +447,6 @@ namespace SiedlerSim.Simulation
             return reviveRatio;
         }
 
-        [GeneratedRegex("(.{1,80})(?:\\s|$)")]
-        private static partial Regex WrapRegex();
+        private static readonly Regex WrapRegex = new("(.{1,80})(?:\\s|$)");
     }
 }

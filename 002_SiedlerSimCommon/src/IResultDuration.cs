@@ -13,7 +13,7 @@ namespace SiedlerSim.Common
     /// <summary>
     /// Shared contract so any simulation result exposes its elapsed time the same way.
     /// </summary>
-    public interface IResultTime
+    public interface IResultDuration
     {
         /// <summary>
         /// Settable so callers can record elapsed time after a result is created.

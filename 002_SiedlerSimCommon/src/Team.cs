@@ -1,0 +1,7 @@
+namespace SiedlerSim.Common;
+
+public enum Team
+{
+    Player,
+    Enemy
+}
