@@ -29,7 +29,7 @@ public static class Program
         Application.Run((Form)presenter.View);
     }
 
-    private static IContainer InitializeContainer()
+    internal static IContainer InitializeContainer()
     {
         var builder = new ContainerBuilder();
         // The event aggregator and configuration are single instances so every presenter shares
