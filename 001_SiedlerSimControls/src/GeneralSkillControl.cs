@@ -23,7 +23,7 @@ namespace SiedlerSim.Controls
         /// may run during this setter.
         /// </summary>
         public CustomGeneralCollection CustomGenerals
-        { set { cbxCustomGenerals.DataSource = value; } }
+        { set { cbxCustomGenerals.DataSource = value; cbxCustomGenerals.KeepSelectionOnListChanges(value); } }
 
 
         public CustomGeneral? SelectedCustomGeneral

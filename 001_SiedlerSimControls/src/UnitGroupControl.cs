@@ -1,7 +1,6 @@
 using SiedlerSim.Common;
 using System;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.Windows.Forms;
 using System.Drawing;
 
@@ -145,15 +144,7 @@ namespace SiedlerSim.Controls
             set
             {
                 this.cbxCustomGenerals.DataSource = value;
-                // Mono's combo box drops its selection when the list is reset (the sort after a
-                // rename); like on .NET, it takes the position of the shared binding again.
-                value.ListChanged += (sender, e) =>
-                {
-                    if (e.ListChangedType == ListChangedType.Reset)
-                    {
-                        this.cbxCustomGenerals.SelectedIndex = this.BindingContext[value].Position;
-                    }
-                };
+                this.cbxCustomGenerals.KeepSelectionOnListChanges(value);
             }
         }
 

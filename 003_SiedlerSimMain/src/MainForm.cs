@@ -319,7 +319,7 @@ public partial class MainForm : Form, IMainView, IView<MainPresenter>
     public Camp SelectedCamp => (Camp)cbxCamp.SelectedItem;
 
     /// <inheritdoc />
-    public IBindingList Buffs { set => cbxBuff.DataSource = value; }
+    public IBindingList Buffs { set { cbxBuff.DataSource = value; cbxBuff.KeepSelectionOnListChanges(value); } }
 
     #endregion
 }

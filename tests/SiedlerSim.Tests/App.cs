@@ -1,4 +1,5 @@
 using Autofac;
+using SiedlerSim.Common;
 using SiedlerSim.Controls;
 using SiedlerSim.Main;
 using Xunit;
@@ -53,10 +54,23 @@ internal sealed class App : IDisposable
 
     public IEnumerable<T> All<T>() where T : Control => All(Form).OfType<T>();
 
+    public Configuration Configuration => Container.Resolve<Configuration>();
+
+    public UnitGroupControl Group(Team team) => All<UnitGroupControl>().ElementAt((int)team);
+
+    public T PresenterOf<T>(Team team) => PresenterOf<T>(Group(team));
+
+    public IEnumerable<UnitControl> Units(Team team) => All(Group(team)).OfType<UnitControl>();
+
+    public string[] Rows() => Find<ListView>("lvResults").Items.Cast<ListViewItem>()
+        .Select(i => string.Join("|", i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text))).ToArray();
+
+    public static void Count(UnitControl unit, decimal count) => ((IUnitView)unit).UnitCount = count;
+
     public UnitControl Unit(string name) => All<UnitControl>().Single(c => c.Controls["lblUnit"]!.Text == name);
 
     public void Dispose() => Form.Dispose();
 
-    private static IEnumerable<Control> All(Control parent) =>
+    public static IEnumerable<Control> All(Control parent) =>
         parent.Controls.Cast<Control>().SelectMany(c => All(c).Prepend(c));
 }
