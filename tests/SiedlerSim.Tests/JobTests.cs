@@ -188,12 +188,15 @@ public class JobTests
         using var app = new App();
         IEnumerable<BuffControl> placed() => app.All<BuffControl>();
 
-        foreach (var buff in app.Configuration.Buffs.Take(10))
+        var buffList = app.Find<ComboBox>("cbxBuff");
+        app.Presenter.AddBuff(app.Configuration.Buffs[0]);
+        Assert.Equal("Essen: Fisch", ((Buff)buffList.SelectedValue!).DisplayName);
+        foreach (var buff in app.Configuration.Buffs.Skip(1).Take(9))
             app.Presenter.AddBuff(buff);
         Assert.Equal(9, placed().Count());
         App.PresenterOf<BuffPresenter>(placed().First()).RemoveBuff();
         Assert.Equal(8, placed().Count());
-        Assert.Equal("Segen: Donnersegen", ((Buff)app.Find<ComboBox>("cbxBuff").SelectedValue!).DisplayName);
+        Assert.Equal("Segen: Donnersegen", ((Buff)buffList.SelectedValue!).DisplayName);
 
         ((IUnitGroupView)app.Group(Team.Enemy)).SelectedAdventure = app.Configuration.Adventures["Raeuberlager"];
         App.Pump();
