@@ -100,8 +100,8 @@ public class JobTests
         var costs = items.Select(i => double.Parse(i.SubItems[1].Text)).ToList();
         Assert.Equal(costs.OrderBy(c => c), costs);
         Assert.All(items, i => Assert.InRange(i.ImageIndex, 0, 2));
-        var counts = $"{((IUnitView)app.Unit("Rekrut")).UnitCount}R {((IUnitView)app.Unit("Bogenschütze")).UnitCount}B";
-        Assert.Equal(items[0].Text, counts.Replace(" 0B", string.Empty).Replace("0R ", string.Empty));
+        var counts = new[] { ("Rekrut", "R"), ("Bogenschütze", "B") }.Select(u => (Count: ((IUnitView)app.Unit(u.Item1)).UnitCount, Acronym: u.Item2));
+        Assert.Equal(items[0].Text, string.Join(" ", counts.Where(c => c.Count > 0).Select(c => $"{c.Count}{c.Acronym}")));
         Assert.Contains(app.Rows(), r => r.StartsWith("Rekrut|"));
     }
 
