@@ -172,7 +172,7 @@ public class CommonTests
             var withoutIcons = new Configuration();
 
             Assert.Equal("General", Assert.Single(withoutIcons.CustomGenerals).GeneralType);
-            Assert.Equal(1, withoutIcons.Icons.Count);
+            Assert.Single(withoutIcons.Icons);
             Assert.Same(withoutIcons.Icons[0].GetType(), withoutIcons.Icons[5].GetType());
         }
         finally
