@@ -173,7 +173,7 @@ public class CommonTests
 
             Assert.Equal("General", Assert.Single(withoutIcons.CustomGenerals).GeneralType);
             Assert.Single(withoutIcons.Icons);
-            Assert.Same(withoutIcons.Icons[0].GetType(), withoutIcons.Icons[5].GetType());
+            Assert.Equal(new Size(30, 30), withoutIcons.Icons[5].Size);
         }
         finally
         {
