@@ -13,6 +13,14 @@ namespace SiedlerSim.Controls
             InitializeComponent();
         }
 
+        protected override void UpdateEditText()
+        {
+            base.UpdateEditText();
+            // Mono leaves ChangingText set when the new text equals the old one, so the user's
+            // first typed character would be taken for the program's own change and never used.
+            ChangingText = false;
+        }
+
         private void ExtendedNumericUpDown_Leave(object sender, EventArgs e)
         {
             // An emptied field falls back to Minimum, and the text is rewritten so the box shows

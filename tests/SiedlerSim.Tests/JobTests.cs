@@ -226,13 +226,16 @@ public class JobTests
         using var app = new App();
         var rekrut = App.PresenterOf<UnitPresenter>(app.Unit("Rekrut"));
         App.Count(app.Unit("Soldat"), 50);
+        app.Unit("Plünderer").Controls["nudUnit"]!.Controls.OfType<TextBox>().Single().Text = "5";
+        Assert.Equal(5, App.PresenterOf<UnitPresenter>(app.Unit("Plünderer")).UnitCount);
+        Assert.EndsWith("(5)", app.Group(Team.Enemy).Controls["boxUnits"]!.Text);
 
         rekrut.MaximizeUnitNumber();
         Assert.Equal(150, rekrut.UnitCount);
         rekrut.MinimizeUnitNumber();
         Assert.Equal(0, rekrut.UnitCount);
         App.PresenterOf<UnitPresenter>(app.Unit("Wachhund")).MaximizeUnitNumber();
-        Assert.Equal(200, ((IUnitView)app.Unit("Wachhund")).UnitCount);
+        Assert.Equal(195, ((IUnitView)app.Unit("Wachhund")).UnitCount);
 
         app.PresenterOf<UnitGroupPresenter>(Team.Enemy).ResetUnitCounts();
         Assert.Equal(0, ((IUnitView)app.Unit("Wachhund")).UnitCount);
