@@ -66,6 +66,7 @@ namespace SiedlerSim.Controls
             // 
             // lblIcon
             // 
+            lblIcon.BackColor = System.Drawing.Color.Transparent;
             lblIcon.ForeColor = System.Drawing.SystemColors.ControlText;
             lblIcon.Location = new System.Drawing.Point(0, 0);
             lblIcon.Name = "lblIcon";
