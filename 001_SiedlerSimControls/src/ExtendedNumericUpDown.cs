@@ -11,6 +11,8 @@ namespace SiedlerSim.Controls
         public ExtendedNumericUpDown()
         {
             InitializeComponent();
+            // Mono raises Click only on the inner text box for a click on the text, not on the box itself.
+            Controls.OfType<TextBox>().Single().Click += ExtendedNumericUpDown_Click;
         }
 
         protected override void UpdateEditText()
