@@ -83,10 +83,14 @@ public partial class MainForm : Form, IMainView, IView<MainPresenter>
     public void ClearBuffControls()
     {
         // Walks backwards so that RemoveAt does not shift controls that have not been checked yet.
-        // Only BuffControl instances are removed, and the fixed combo box, labels and button stay.
+        // Only BuffControl instances are removed and disposed, and the fixed combo box, labels and
+        // button stay.
         for (var i = boxConfiguration.Controls.Count; i > 0; i--)
-            if (boxConfiguration.Controls[i - 1] is BuffControl)
+            if (boxConfiguration.Controls[i - 1] is BuffControl buffControl)
+            {
                 boxConfiguration.Controls.RemoveAt(i - 1);
+                buffControl.Dispose();
+            }
     }
 
     /// <inheritdoc />

@@ -325,9 +325,8 @@ public class MainPresenter : AbstractPresenter<IMainView, MainPresenter>, IDispo
     {
         if (disposing)
         {
-            // The token source stays null until the first run, so disposing before any start
-            // relies on the null-forgiving access.
-            cancellationTokenSource!.Dispose();
+            // The token source stays null until the first run.
+            cancellationTokenSource?.Dispose();
         }
     }
 }

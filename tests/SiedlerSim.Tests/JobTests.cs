@@ -29,6 +29,8 @@ public class JobTests
         App.Pump();
         Assert.Equal(5, app.All<SkillControl>().Count());
         Assert.Equal("0 / 21", app.Find<Label>("lblSkillSum").Text);
+        // Closing before any run has no token source to release.
+        app.Presenter.Dispose();
     }
 
     [Fact]
