@@ -88,13 +88,15 @@ namespace SiedlerSim.Simulation
             ReviveUnits(passConfiguration);
             resultConfigurations[passIndex] = passConfiguration;
 
-            _ = Interlocked.Increment(ref passCount);
+            var finishedPassCount = Interlocked.Increment(ref passCount);
             // Optimization runs publish no progress events.
             if (!simulationConfiguration.IsOptimization)
             {
-                if (Interlocked.CompareExchange(ref progress, progress + 1, (passCount * 100 / simulationConfiguration.Passes) - 1) != progress)
+                var currentProgress = progress;
+                var passProgress = finishedPassCount * 100 / simulationConfiguration.Passes;
+                if (passProgress > currentProgress && Interlocked.CompareExchange(ref progress, passProgress, currentProgress) == currentProgress)
                 {
-                    eventAggregator.GetEvent<ProgressChanged>().Publish(progress);
+                    eventAggregator.GetEvent<ProgressChanged>().Publish(passProgress);
                 }
             }
 

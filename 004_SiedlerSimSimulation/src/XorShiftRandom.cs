@@ -10,7 +10,7 @@ namespace SiedlerSim.Simulation
         public XorShiftRandom(UInt64 seed)
         {
             this.x = seed << 3;
-            this.x = seed >> 3;
+            this.y = seed >> 3;
         }
 
         public double NextDouble()

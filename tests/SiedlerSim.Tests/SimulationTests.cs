@@ -151,4 +151,17 @@ public class SimulationTests
         Assert.Equal(result.SimulationCostResults.Select(r => r.Costs).OrderBy(c => c), result.SimulationCostResults.Select(r => r.Costs));
         Assert.Contains(result.SimulationCostResults, r => r.SimulationPasses == "200");
     }
+
+    [Fact]
+    public void SeedsThatDifferOnlyInTheLowBitsStartDifferentHitRolls()
+    {
+        static double firstRoll(ulong seed)
+        {
+            var randomizer = Activator.CreateInstance(typeof(Fight).Assembly.GetType("SiedlerSim.Simulation.XorShiftRandom")!, seed)!;
+            return (double)randomizer.GetType().GetMethod("NextDouble")!.Invoke(randomizer, null)!;
+        }
+
+        Assert.NotEqual(firstRoll(8), firstRoll(9));
+        Assert.NotEqual(0, firstRoll(5));
+    }
 }
