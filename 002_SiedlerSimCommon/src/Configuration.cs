@@ -145,7 +145,7 @@ public class Configuration
 
 				if (!string.IsNullOrEmpty(filename))
 				{
-					Image symbols = Image.FromFile(filename);
+					using Image symbols = Image.FromFile(filename);
 
 					// Sheet is 20 icons per row of 30x30 pixels; a 600x90 sheet gives 60 icons,
 					// indices 1 to 60.
@@ -153,7 +153,7 @@ public class Configuration
 					{
 						Bitmap symbol = new Bitmap(Configuration.IconSize, Configuration.IconSize);
 						Rectangle source = new Rectangle((i % 20) * Configuration.IconSize, (i / 20) * Configuration.IconSize, Configuration.IconSize, Configuration.IconSize);
-						Graphics symbolGraphics = Graphics.FromImage(symbol);
+						using Graphics symbolGraphics = Graphics.FromImage(symbol);
 
 						symbolGraphics.DrawImage(symbols, 0, 0, source, GraphicsUnit.Pixel);
 						Icons.Add(symbol);

@@ -36,7 +36,7 @@ namespace SiedlerSim.Common
             return false;
         }
         /// <summary>
-        /// Compares only Value, ignoring case, while GetHashCode also mixes in FontStyle and Color.
+        /// Compares only Value, ignoring case, as GetHashCode does.
         /// </summary>
         public bool Equals(ResultCell other)
         {
@@ -44,7 +44,7 @@ namespace SiedlerSim.Common
         }
         public override int GetHashCode()
         {
-            return HashCode.Combine(Value, FontStyle, Color);
+            return Value is null ? 0 : StringComparer.InvariantCultureIgnoreCase.GetHashCode(Value);
         }
         public static bool operator ==(ResultCell left, ResultCell right)
         {
