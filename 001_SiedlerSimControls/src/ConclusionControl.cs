@@ -12,12 +12,21 @@ public class ConclusionControl : UserControl, IConclusionView
     private ColumnHeader colAverageResult;
     private ColumnHeader colBestResult;
     private ColumnHeader colWorstResult;
+    private readonly List<Font> fonts = [];
 
     public ConclusionPresenter Presenter { private get; set; }
 
     public ConclusionControl() => InitializeComponent();
 
-    public void ClearResults() => lvResults.Items.Clear();
+    /// <summary>
+    /// The fonts of the cleared rows are released with them.
+    /// </summary>
+    public void ClearResults()
+    {
+        lvResults.Items.Clear();
+        fonts.ForEach(f => f.Dispose());
+        fonts.Clear();
+    }
 
     /// <summary>
     /// The first cell becomes the item text and the rest become subitems in column order. An empty
@@ -34,11 +43,13 @@ public class ConclusionControl : UserControl, IConclusionView
             Font = new Font(lvResults.Font, cell.FontStyle),
             UseItemStyleForSubItems = false
         };
+        fonts.Add(lvItem.Font);
 
         for (int i = 1; i < cells.Length; i++)
         {
             cell = cells[i];
             var font = new Font(lvResults.Font, cell.FontStyle);
+            fonts.Add(font);
             // Color.Empty leaves the background at the list's default.
             var lvSubItem = new ListViewItem.ListViewSubItem(lvItem, cell.Value, cell.Color, Color.Empty, font);
             lvItem.SubItems.Add(lvSubItem);
