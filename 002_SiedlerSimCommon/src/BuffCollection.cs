@@ -25,7 +25,7 @@ public class BuffCollection : KeyedCollection<string, Buff>
 	{
 		ArgumentNullException.ThrowIfNull(buffGroups);
 
-		for (int i = 0; i < (this).Count; i++)
+		for (int i = 0; i < Count; i++)
 		{
 			// Every buff's Group must exist in buffGroups, otherwise the indexer throws
 			// KeyNotFoundException.

@@ -149,10 +149,10 @@ public class Configuration
 
 					// Sheet is 20 icons per row of 30x30 pixels; a 600x90 sheet gives 60 icons,
 					// indices 1 to 60.
-					for (int i = 0; i < symbols.Width * symbols.Height / (Configuration.IconSize * Configuration.IconSize); i++)
+					for (int i = 0; i < symbols.Width * symbols.Height / (IconSize * IconSize); i++)
 					{
-						Bitmap symbol = new Bitmap(Configuration.IconSize, Configuration.IconSize);
-						Rectangle source = new Rectangle((i % 20) * Configuration.IconSize, (i / 20) * Configuration.IconSize, Configuration.IconSize, Configuration.IconSize);
+						Bitmap symbol = new Bitmap(IconSize, IconSize);
+						Rectangle source = new Rectangle((i % 20) * IconSize, (i / 20) * IconSize, IconSize, IconSize);
 						using Graphics symbolGraphics = Graphics.FromImage(symbol);
 
 						symbolGraphics.DrawImage(symbols, 0, 0, source, GraphicsUnit.Pixel);

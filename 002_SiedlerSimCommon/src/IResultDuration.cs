@@ -1,12 +1,4 @@
 using System;
-using System.Runtime;
-using System.Runtime.Remoting;
-using System.Runtime.Remoting.Messaging;
-using System.Runtime.Serialization.Formatters;
-using System.Security.Policy;
-using System.Xml.Schema;
-using System.Xml.Serialization;
-using System.Xml.Serialization.Configuration;
 
 namespace SiedlerSim.Common
 {

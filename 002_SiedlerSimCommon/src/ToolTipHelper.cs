@@ -2,7 +2,7 @@ using System.Text.RegularExpressions;
 
 namespace SiedlerSim.Common;
 
-public static partial class ToolTipHelper
+public static class ToolTipHelper
 {
     public static string GetWrappedText(string preText, IEnumerable<string> abilities)
     {

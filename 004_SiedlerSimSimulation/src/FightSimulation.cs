@@ -9,7 +9,7 @@ using System.Text.RegularExpressions;
 
 namespace SiedlerSim.Simulation
 {
-    public partial class FightSimulation
+    public class FightSimulation
     {
         private readonly IEventAggregator eventAggregator;
         private readonly Configuration configuration;
