@@ -23,7 +23,7 @@ public class UnitGroupPresenter : AbstractPresenter<IUnitGroupView, UnitGroupPre
     /// </summary>
     private readonly List<UnitPresenter> addedUnitPresenter = [];
 
-    private bool IsAdventureSwitchEnabled;
+    private bool isAdventureSwitchEnabled;
 
     public CustomGeneral? SelectedCustomGeneral => View.SelectedCustomGeneral;
 
@@ -61,7 +61,7 @@ public class UnitGroupPresenter : AbstractPresenter<IUnitGroupView, UnitGroupPre
             // SwitchAdventure does nothing until this flag is set, so calls made while the list
             // and selection are being filled are ignored. The explicit call below then builds the
             // units once.
-            IsAdventureSwitchEnabled = true;
+            isAdventureSwitchEnabled = true;
 
             SwitchAdventure();
         }
@@ -83,7 +83,7 @@ public class UnitGroupPresenter : AbstractPresenter<IUnitGroupView, UnitGroupPre
 
     public void SwitchAdventure()
     {
-        if (IsAdventureSwitchEnabled)
+        if (isAdventureSwitchEnabled)
         {
             InitializeUnits();
             SetUnitGroupTitle(0);

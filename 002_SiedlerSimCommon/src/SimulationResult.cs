@@ -157,10 +157,10 @@ public class SimulationResult : IResultDuration
     {
         var generalCounts = resultConfigurations.Select(r =>
         {
-            var surviors = r.EnemyUnitBlocks.Sum(ub => ub.CurrentUnitCount);
+            var survivors = r.EnemyUnitBlocks.Sum(ub => ub.CurrentUnitCount);
             // A pass scores 1.0 when no enemy survives, otherwise the general's remaining count.
             // Single throws unless exactly one player block holds a General.
-            return surviors != 0 ? r.PlayerUnitBlocks.Single(ub => ub.Unit is General).UnitCount : 1.0D;
+            return survivors != 0 ? r.PlayerUnitBlocks.Single(ub => ub.Unit is General).UnitCount : 1.0D;
         });
 
         var row = new[]

@@ -4,7 +4,7 @@ namespace SiedlerSim.Common;
 /// </summary>
 public class UnitBlocksHandler
 {
-    private readonly Dictionary<Initiative, IList<UnitBlock>> attackers = new(3);
+    private readonly Dictionary<Initiative, IList<UnitBlock>> attackers = new(Configuration.Initiatives.Length);
     private readonly Queue<UnitBlock>[] targets = new Queue<UnitBlock>[2];
     private readonly UnitBlock[] currentTargets = new UnitBlock[2];
 
@@ -12,10 +12,10 @@ public class UnitBlocksHandler
     {
         ArgumentNullException.ThrowIfNull(unitBlocks);
 
-        var highHp = unitBlocks.
+        var byPriority = unitBlocks.
                     OrderBy(ub => ub.Unit.Priority);
 
-        targets[0] = new Queue<UnitBlock>(highHp);
+        targets[0] = new Queue<UnitBlock>(byPriority);
 
         // The weakest-first order puts generals last, because false sorts before true. After that
         // come lower hitpoints, then priority.

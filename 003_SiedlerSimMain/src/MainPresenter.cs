@@ -137,8 +137,8 @@ public class MainPresenter : AbstractPresenter<IMainView, MainPresenter>, IDispo
 
     private async Task RunOptimization()
     {
-        var configuration = GetOptimizationConfiguration();
-        var optimization = this.lifetimeScope.Resolve<FightOptimization>(new TypedParameter(typeof(OptimizationConfiguration), configuration));
+        var optimizationConfiguration = GetOptimizationConfiguration();
+        var optimization = this.lifetimeScope.Resolve<FightOptimization>(new TypedParameter(typeof(OptimizationConfiguration), optimizationConfiguration));
         var optimizationResult = await Task.Run(() =>
         {
             return optimization.Run();
@@ -150,8 +150,8 @@ public class MainPresenter : AbstractPresenter<IMainView, MainPresenter>, IDispo
 
     private async Task RunSimulation()
     {
-        var configuration = GetSimulationConfiguration();
-        var simulation = this.lifetimeScope.Resolve<FightSimulation>(new TypedParameter(typeof(SimulationConfiguration), configuration));
+        var simulationConfiguration = GetSimulationConfiguration();
+        var simulation = this.lifetimeScope.Resolve<FightSimulation>(new TypedParameter(typeof(SimulationConfiguration), simulationConfiguration));
         var simulationResult = await Task.Run(() =>
         {
             return simulation.Run<SimulationResult>();

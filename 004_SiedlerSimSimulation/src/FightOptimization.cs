@@ -35,8 +35,8 @@ namespace SiedlerSim.Simulation
             this.lifetimeScope = lifetimeScope;
             this.optimizationConfiguration = optimizationConfiguration;
 
-            var generalSpell = optimizationConfiguration.CustomGeneral.GetEffect(configuration.Skills, "GarrisonAnnex");
-            var maximumUnitsIncrease = generalSpell?.MaximumUnitsIncrease ?? 0;
+            var garrisonAnnexEffect = optimizationConfiguration.CustomGeneral.GetEffect(configuration.Skills, "GarrisonAnnex");
+            var maximumUnitsIncrease = garrisonAnnexEffect?.MaximumUnitsIncrease ?? 0;
             // The general's unit cap, raised by the GarrisonAnnex effect if the general has it,
             // bounds every composition.
             maximumUnits = configuration.Generals[optimizationConfiguration.CustomGeneral.GeneralType].MaximumUnits + maximumUnitsIncrease;
