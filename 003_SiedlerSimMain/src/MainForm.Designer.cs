@@ -22,15 +22,15 @@ partial class MainForm
         cmbAddBuff = new System.Windows.Forms.Button();
         cbxBuff = new System.Windows.Forms.ComboBox();
         lblBuff = new System.Windows.Forms.Label();
-        label1 = new System.Windows.Forms.Label();
+        lblCamp = new System.Windows.Forms.Label();
         cbxCamp = new System.Windows.Forms.ComboBox();
         nudPasses = new SiedlerSim.Controls.ExtendedNumericUpDown();
         lblPasses = new System.Windows.Forms.Label();
         boxOptimization = new System.Windows.Forms.GroupBox();
         lvOptimization = new System.Windows.Forms.ListView();
-        columnHeader1 = new System.Windows.Forms.ColumnHeader();
-        columnHeader2 = new System.Windows.Forms.ColumnHeader();
-        columnHeader3 = new System.Windows.Forms.ColumnHeader();
+        colUnits = new System.Windows.Forms.ColumnHeader();
+        colCosts = new System.Windows.Forms.ColumnHeader();
+        colPasses = new System.Windows.Forms.ColumnHeader();
         boxExample = new System.Windows.Forms.GroupBox();
         lbxExample = new System.Windows.Forms.ListBox();
         boxResults = new System.Windows.Forms.GroupBox();
@@ -138,7 +138,7 @@ partial class MainForm
         boxConfiguration.Controls.Add(cmbAddBuff);
         boxConfiguration.Controls.Add(cbxBuff);
         boxConfiguration.Controls.Add(lblBuff);
-        boxConfiguration.Controls.Add(label1);
+        boxConfiguration.Controls.Add(lblCamp);
         boxConfiguration.Controls.Add(cbxCamp);
         boxConfiguration.Controls.Add(nudPasses);
         boxConfiguration.Controls.Add(lblPasses);
@@ -182,15 +182,15 @@ partial class MainForm
         lblBuff.TabIndex = 23;
         lblBuff.Text = "Förderung";
         // 
-        // label1
+        // lblCamp
         // 
-        label1.AutoSize = true;
-        label1.Location = new System.Drawing.Point(16, 69);
-        label1.Margin = new System.Windows.Forms.Padding(4, 0, 4, 0);
-        label1.Name = "label1";
-        label1.Size = new System.Drawing.Size(36, 15);
-        label1.TabIndex = 2;
-        label1.Text = "Lager";
+        lblCamp.AutoSize = true;
+        lblCamp.Location = new System.Drawing.Point(16, 69);
+        lblCamp.Margin = new System.Windows.Forms.Padding(4, 0, 4, 0);
+        lblCamp.Name = "lblCamp";
+        lblCamp.Size = new System.Drawing.Size(36, 15);
+        lblCamp.TabIndex = 2;
+        lblCamp.Text = "Lager";
         // 
         // cbxCamp
         // 
@@ -241,7 +241,7 @@ partial class MainForm
         // 
         // lvOptimization
         // 
-        lvOptimization.Columns.AddRange(new System.Windows.Forms.ColumnHeader[] { columnHeader1, columnHeader2, columnHeader3 });
+        lvOptimization.Columns.AddRange(new System.Windows.Forms.ColumnHeader[] { colUnits, colCosts, colPasses });
         lvOptimization.Dock = System.Windows.Forms.DockStyle.Fill;
         lvOptimization.FullRowSelect = true;
         lvOptimization.GridLines = true;
@@ -255,20 +255,20 @@ partial class MainForm
         lvOptimization.View = System.Windows.Forms.View.Details;
         lvOptimization.SelectedIndexChanged += SelectOptimizationResult;
         // 
-        // columnHeader1
+        // colUnits
         // 
-        columnHeader1.Text = "Einheiten";
-        columnHeader1.Width = 240;
+        colUnits.Text = "Einheiten";
+        colUnits.Width = 240;
         // 
-        // columnHeader2
+        // colCosts
         // 
-        columnHeader2.Text = "Kosten";
-        columnHeader2.Width = 80;
+        colCosts.Text = "Kosten";
+        colCosts.Width = 80;
         // 
-        // columnHeader3
+        // colPasses
         // 
-        columnHeader3.Text = "Durchläufe";
-        columnHeader3.Width = 80;
+        colPasses.Text = "Durchläufe";
+        colPasses.Width = 80;
         // 
         // boxExample
         // 
@@ -375,15 +375,15 @@ partial class MainForm
     private System.Windows.Forms.GroupBox boxCustomGenerals;
     private System.Windows.Forms.GroupBox boxConfiguration;
     private System.Windows.Forms.Label lblBuff;
-    private System.Windows.Forms.Label label1;
+    private System.Windows.Forms.Label lblCamp;
     private System.Windows.Forms.ComboBox cbxCamp;
     private SiedlerSim.Controls.ExtendedNumericUpDown nudPasses;
     private System.Windows.Forms.Label lblPasses;
     private System.Windows.Forms.GroupBox boxOptimization;
     private System.Windows.Forms.ListView lvOptimization;
-    private System.Windows.Forms.ColumnHeader columnHeader1;
-    private System.Windows.Forms.ColumnHeader columnHeader2;
-    private System.Windows.Forms.ColumnHeader columnHeader3;
+    private System.Windows.Forms.ColumnHeader colUnits;
+    private System.Windows.Forms.ColumnHeader colCosts;
+    private System.Windows.Forms.ColumnHeader colPasses;
     private System.Windows.Forms.GroupBox boxExample;
     private System.Windows.Forms.ListBox lbxExample;
     private System.Windows.Forms.GroupBox boxResults;
